@@ -1,4 +1,4 @@
-// Example: hosts AxDSCrypt and runs its jobs. Usage: Example.exe TEXT PASSWORD FILE
+// Example: hosts AxDSCrypt and calls each of its methods. Usage: Example.exe TEXT PASSWORD FILE
 using System;
 using System.Reflection;
 using AxDevSolutionsCryptLib;
